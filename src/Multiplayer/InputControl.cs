@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Multiplayer
+{
+    public class InputControl : MonoBehaviour
+    {
+        public bool IgnoreUp;
+    }
+}
