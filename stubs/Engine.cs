@@ -148,7 +148,7 @@ namespace UnityEngine
             {
                 return;
             }
-            foreach (MonoBehaviour b in Objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour b in Behaviours())
             {
                 if (!b.awoken && !b.destroyed && b.gameObject.activeInHierarchy)
                 {
@@ -179,9 +179,10 @@ namespace UnityEngine
             }
         }
 
-        private static IEnumerable<MonoBehaviour> Live() =>
-            Objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList()
-                .Where(b => b.enabled && !b.destroyed && b.gameObject.activeInHierarchy);
+        // a snapshot: what the calls add or remove shows from the next pass on
+        private static List<MonoBehaviour> Behaviours() => Objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+
+        private static IEnumerable<MonoBehaviour> Live() => Behaviours().Where(b => b.enabled && !b.destroyed && b.gameObject.activeInHierarchy);
 
         private static GameObject Root(GameObject g) => g.transform.parent == null ? g : Root(g.transform.parent.gameObject);
 

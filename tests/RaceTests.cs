@@ -10,6 +10,8 @@ public class RaceTests
     private static GameNetHandle Net => Game.Cam<GameNetHandle>();
     private static ScoreControl Score => Game.Cam<ScoreControl>();
 
+    private static float MarkerX(string color) => GameObject.Find("Move" + color).GetComponent<RectTransform>().anchoredPosition3D.x;
+
     private static bool Interactable(int i) => GameObject.Find("ItemSetButton" + i).GetComponent<Button>().interactable;
 
     [Fact]
@@ -42,12 +44,12 @@ public class RaceTests
         Net.cubePos1.z = 456f;
         Net.cubePos2.z = 165.5f;
         Engine.Frame();
-        Assert.Equal(0f, GameObject.Find("MoveRed").GetComponent<RectTransform>().anchoredPosition3D.x);
+        Assert.Equal(0f, MarkerX("Red"));
         Control.SynkCheck = true;
         Engine.Frame();
-        Assert.Equal(-2f, GameObject.Find("MoveRed").GetComponent<RectTransform>().anchoredPosition3D.x, 3);
-        Assert.Equal(5.7f, GameObject.Find("MoveWhite").GetComponent<RectTransform>().anchoredPosition3D.x, 3);
-        Assert.Equal(1.85f, GameObject.Find("MoveYellow").GetComponent<RectTransform>().anchoredPosition3D.x, 3);
+        Assert.Equal(-2f, MarkerX("Red"), 3);
+        Assert.Equal(5.7f, MarkerX("White"), 3);
+        Assert.Equal(1.85f, MarkerX("Yellow"), 3);
     }
 
     [Fact]
