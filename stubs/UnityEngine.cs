@@ -157,7 +157,14 @@ namespace UnityEngine
         internal Transform parent;
         internal List<Transform> children = new List<Transform>();
         public Vector3 position;
-        public Vector3 eulerAngles;
+        private Vector3 angles;
+
+        // read back in 0..360, as Unity does
+        public Vector3 eulerAngles
+        {
+            get => angles;
+            set => angles = new Vector3(Mathf.Repeat(value.x, 360f), Mathf.Repeat(value.y, 360f), Mathf.Repeat(value.z, 360f));
+        }
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
@@ -394,5 +401,10 @@ namespace UnityEngine
         public static float Min(float a, float b) => a < b ? a : b;
 
         public static float Lerp(float a, float b, float t) => a + (b - a) * System.Math.Clamp(t, 0f, 1f);
+
+        public static float Repeat(float t, float length) => t - Floor(t / length) * length;
+
+        // the short way round
+        public static float LerpAngle(float a, float b, float t) => a + (Repeat(b - a + 180f, 360f) - 180f) * System.Math.Clamp(t, 0f, 1f);
     }
 }

@@ -31,12 +31,14 @@ public class ClassicTests
         Assert.True(Gui.isPostCardScene);
         Assert.Equal(0, PlayerPrefs.GetInt("BlinkFlag", 1));
         Game.Wait(Game.Cam<CameraControl>().rotateTimeToPictures);
-        Assert.Equal(-90f, Camera.main.transform.eulerAngles.x);
+        Assert.Equal(270f, Camera.main.transform.eulerAngles.x);
         Engine.Click(360, 900);
         Assert.Equal(STAT_HOME, Control.Status);
         Engine.Click(650, 50);
         Assert.False(Gui.isPostCardScene);
-        Game.Wait(1.1f);
+        Game.Wait(0.5f);
+        Assert.InRange(Camera.main.transform.eulerAngles.x, 300f, 330f);
+        Game.Wait(0.6f);
         Assert.Equal(0f, Camera.main.transform.eulerAngles.x);
         Engine.Click(360, 900);
         Assert.Equal(STAT_GAME, Control.Status);

@@ -31,7 +31,7 @@ namespace Classic
 			Vector3 from = base.transform.eulerAngles;
 			for (float t = 0f; t < this.rotateTimeToPictures; t += Time.deltaTime)
 			{
-				base.transform.eulerAngles = new Vector3(Mathf.Lerp(from.x, angle, t / this.rotateTimeToPictures), from.y, from.z);
+				base.transform.eulerAngles = new Vector3(Mathf.LerpAngle(from.x, angle, t / this.rotateTimeToPictures), from.y, from.z);
 				yield return null;
 			}
 			base.transform.eulerAngles = new Vector3(angle, from.y, from.z);
