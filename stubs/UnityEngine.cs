@@ -405,6 +405,6 @@ namespace UnityEngine
         public static float Repeat(float t, float length) => t - Floor(t / length) * length;
 
         // the short way round
-        public static float LerpAngle(float a, float b, float t) => a + (Repeat(b - a + 180f, 360f) - 180f) * System.Math.Clamp(t, 0f, 1f);
+        public static float LerpAngle(float a, float b, float t) => Lerp(a, a + Repeat(b - a + 180f, 360f) - 180f, t);
     }
 }
