@@ -25,7 +25,7 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager>
 		if (this.fadeAlpha > 0f)
 		{
 			GUI.color = new Color(0f, 0f, 0f, this.fadeAlpha);
-			GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), this.fadeTexture);
+			GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.fadeTexture);
 		}
 	}
 

@@ -390,6 +390,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float PI = (float)System.Math.PI;
+
         public static float Sin(float f) => (float)System.Math.Sin(f);
 
         public static float Cos(float f) => (float)System.Math.Cos(f);

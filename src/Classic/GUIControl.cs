@@ -138,7 +138,7 @@ namespace Classic
 				}
 				if (Time.time - this.picturesTime > base.GetComponent<CameraControl>().rotateTimeToPictures && this.m_gameControl.GetNextStage() >= 4)
 				{
-					if (GUI.Button(new Rect((float)this.w * this.buttonPosition.x, (float)this.h * this.buttonPosition.y, (float)this.w * 0.2f, (float)this.h * 0.2f), string.Empty) && !this.isPostCardShow)
+					if (GUI.Button(new Rect(this.w * this.buttonPosition.x, this.h * this.buttonPosition.y, this.w * 0.2f, this.h * 0.2f), string.Empty) && !this.isPostCardShow)
 					{
 						this.OnPushPostCardBlinkButton();
 					}
@@ -146,7 +146,7 @@ namespace Classic
 					{
 						for (int j = 0; j < this.maxPictureNumber(); j++)
 						{
-							if (GUI.Button(new Rect((float)this.w * (this.GetConstellationCenter(j).x - this.constellationLength), (float)this.h * (this.GetConstellationCenter(j).y - this.constellationLength), (float)this.w * this.constellationLength * 1.9f, (float)this.h * this.constellationLength * 1.3f), string.Empty))
+							if (GUI.Button(new Rect(this.w * (this.GetConstellationCenter(j).x - this.constellationLength), this.h * (this.GetConstellationCenter(j).y - this.constellationLength), this.w * this.constellationLength * 1.9f, this.h * this.constellationLength * 1.3f), string.Empty))
 							{
 								SingletonMonoBehaviour<SoundManager>.Instance.Play("tap", false, false, 1f);
 								this.ShowPostCard(j);
@@ -160,14 +160,14 @@ namespace Classic
 			else if (this.stageFlag)
 			{
 				this.ShowStopButton();
-				if (GUI.Button(new Rect((float)this.w * this.buttonPosition.x, (float)this.h * this.buttonPosition.y, (float)this.w * 0.2f, (float)this.h * 0.2f), string.Empty) && !this.m_gameControl.isTutorial)
+				if (GUI.Button(new Rect(this.w * this.buttonPosition.x, this.h * this.buttonPosition.y, this.w * 0.2f, this.h * 0.2f), string.Empty) && !this.m_gameControl.isTutorial)
 				{
 					this.OnPushStopButtin();
 				}
 				if (this.stopFlag)
 				{
-					GUI.DrawTexture(new Rect(0f, 0f, (float)this.w, (float)this.h), this.stopBox, ScaleMode.StretchToFill, true);
-					if (GUI.Button(new Rect((float)this.w * 0.3f, (float)this.h * 0.3f, (float)this.w * 0.4f, (float)this.h * 0.2f), this.playButton))
+					GUI.DrawTexture(new Rect(0f, 0f, this.w, this.h), this.stopBox, ScaleMode.StretchToFill, true);
+					if (GUI.Button(new Rect(this.w * 0.3f, this.h * 0.3f, this.w * 0.4f, this.h * 0.2f), this.playButton))
 					{
 						this.playButtonTmp = this.playButton;
 						this.playButton = this.playButtonOn;
@@ -175,7 +175,7 @@ namespace Classic
 						Time.timeScale = 1f;
 						base.StartCoroutine("tapPlayButton");
 					}
-					if (GUI.Button(new Rect((float)this.w * 0.3f, (float)this.h * 0.5f, (float)this.w * 0.4f, (float)this.h * 0.2f), this.backButton))
+					if (GUI.Button(new Rect(this.w * 0.3f, this.h * 0.5f, this.w * 0.4f, this.h * 0.2f), this.backButton))
 					{
 						this.backButtonTmp = this.backButton;
 						this.backButton = this.backButtonOn;
@@ -224,14 +224,14 @@ namespace Classic
 		private void DrawConstellation(int i)
 		{
 			Color color = GUI.color;
-			GUI.color = new Color(1f, 1f, 1f, this.Blink(3.14159274f * (30f * (float)i - 60f) / 180f));
+			GUI.color = new Color(1f, 1f, 1f, this.Blink(Mathf.PI * (30f * i - 60f) / 180f));
 			this.DrawTexture(this.pictures[i], this.GetConstellationCenter(i), this.constellationLength, this.constellationLength);
 			GUI.color = color;
 		}
 
 		private Vector2 GetConstellationCenter(int i)
 		{
-			return this.cubeCenter + 0.38f * new Vector2(Mathf.Cos(3.14159274f * (30f * (float)i - 60f) / 180f), Mathf.Sin(3.14159274f * (30f * (float)i - 60f) / 180f) * (float)this.w / (float)this.h);
+			return this.cubeCenter + 0.38f * new Vector2(Mathf.Cos(Mathf.PI * (30f * i - 60f) / 180f), Mathf.Sin(Mathf.PI * (30f * i - 60f) / 180f) * this.w / this.h);
 		}
 
 		private void DrawCube()
@@ -243,11 +243,11 @@ namespace Classic
 		{
 			if (this.picturesFlag)
 			{
-				GUI.DrawTexture(new Rect((float)this.w * (center.x - lengthx), (float)this.h * (center.y - lengthy + Mathf.Min(Time.time - this.picturesTime - base.GetComponent<CameraControl>().rotateTimeToPictures, 0f)), (float)this.w * lengthx * 2f, (float)this.h * lengthy * 2f), texture, ScaleMode.ScaleToFit);
+				GUI.DrawTexture(new Rect(this.w * (center.x - lengthx), this.h * (center.y - lengthy + Mathf.Min(Time.time - this.picturesTime - base.GetComponent<CameraControl>().rotateTimeToPictures, 0f)), this.w * lengthx * 2f, this.h * lengthy * 2f), texture, ScaleMode.ScaleToFit);
 			}
 			else if (!this.picturesFlag)
 			{
-				GUI.DrawTexture(new Rect((float)this.w * (center.x - lengthx), (float)this.h * (center.y - lengthy - Mathf.Pow(Time.time - this.picturesTime, 3f) / 6f), (float)this.w * lengthx * 2f, (float)this.h * lengthy * 2f), texture, ScaleMode.ScaleToFit);
+				GUI.DrawTexture(new Rect(this.w * (center.x - lengthx), this.h * (center.y - lengthy - Mathf.Pow(Time.time - this.picturesTime, 3f) / 6f), this.w * lengthx * 2f, this.h * lengthy * 2f), texture, ScaleMode.ScaleToFit);
 			}
 		}
 
@@ -271,11 +271,11 @@ namespace Classic
 
 		private int maxPictureNumber()
 		{
-			if (Mathf.Floor((float)this.m_gameControl.GetNextStage()) == 47f)
+			if (Mathf.Floor(this.m_gameControl.GetNextStage()) == 47f)
 			{
 				return 12;
 			}
-			return (int)Mathf.Floor((float)this.m_gameControl.GetNextStage() / 4f);
+			return (int)Mathf.Floor(this.m_gameControl.GetNextStage() / 4f);
 		}
 
 		public bool Pose()
@@ -289,7 +289,7 @@ namespace Classic
 			GUI.color = color + new Color {
 				a = this.ShowAlpha() - color.a
 			};
-			GUI.DrawTexture(new Rect((float)this.w * this.buttonPosition.x, (float)this.h * this.buttonPosition.y, (float)this.w * 0.1f, (float)this.h * 0.1f), this.shareButton, ScaleMode.ScaleToFit, true);
+			GUI.DrawTexture(new Rect(this.w * this.buttonPosition.x, this.h * this.buttonPosition.y, this.w * 0.1f, this.h * 0.1f), this.shareButton, ScaleMode.ScaleToFit, true);
 			GUI.color = color;
 		}
 
@@ -299,7 +299,7 @@ namespace Classic
 			GUI.color = color + new Color {
 				a = this.ConcealAlpha() - color.a
 			};
-			GUI.DrawTexture(new Rect((float)this.w * this.buttonPosition.x, (float)this.h * this.buttonPosition.y, (float)this.w * 0.1f, (float)this.h * 0.1f), this.shareButton, ScaleMode.ScaleToFit, true);
+			GUI.DrawTexture(new Rect(this.w * this.buttonPosition.x, this.h * this.buttonPosition.y, this.w * 0.1f, this.h * 0.1f), this.shareButton, ScaleMode.ScaleToFit, true);
 			GUI.color = color;
 		}
 
@@ -329,8 +329,8 @@ namespace Classic
 				GUI.color = color + new Color {
 					a = this.ShowStopButtonAlpha() - color.a
 				};
-				GUI.DrawTexture(new Rect((float)this.w * this.buttonPosition.x, (float)this.h * this.buttonPosition.y, (float)this.w * 0.1f, (float)this.h * 0.1f), this.buttonShadow, ScaleMode.ScaleToFit, true);
-				GUI.DrawTexture(new Rect((float)this.w * this.buttonPosition.x, (float)this.h * this.buttonPosition.y, (float)this.w * 0.1f, (float)this.h * 0.1f), this.stopButton, ScaleMode.ScaleToFit, true);
+				GUI.DrawTexture(new Rect(this.w * this.buttonPosition.x, this.h * this.buttonPosition.y, this.w * 0.1f, this.h * 0.1f), this.buttonShadow, ScaleMode.ScaleToFit, true);
+				GUI.DrawTexture(new Rect(this.w * this.buttonPosition.x, this.h * this.buttonPosition.y, this.w * 0.1f, this.h * 0.1f), this.stopButton, ScaleMode.ScaleToFit, true);
 				GUI.color = color;
 			}
 		}
@@ -341,8 +341,8 @@ namespace Classic
 			GUI.color = color + new Color {
 				a = this.ConcealStopButtonAlpha() - color.a
 			};
-			GUI.DrawTexture(new Rect((float)this.w * this.buttonPosition.x, (float)this.h * this.buttonPosition.y, (float)this.w * 0.1f, (float)this.h * 0.1f), this.buttonShadow, ScaleMode.ScaleToFit, true);
-			GUI.DrawTexture(new Rect((float)this.w * this.buttonPosition.x, (float)this.h * this.buttonPosition.y, (float)this.w * 0.1f, (float)this.h * 0.1f), this.stopButton, ScaleMode.ScaleToFit, true);
+			GUI.DrawTexture(new Rect(this.w * this.buttonPosition.x, this.h * this.buttonPosition.y, this.w * 0.1f, this.h * 0.1f), this.buttonShadow, ScaleMode.ScaleToFit, true);
+			GUI.DrawTexture(new Rect(this.w * this.buttonPosition.x, this.h * this.buttonPosition.y, this.w * 0.1f, this.h * 0.1f), this.stopButton, ScaleMode.ScaleToFit, true);
 			GUI.color = color;
 		}
 

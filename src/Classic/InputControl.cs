@@ -11,7 +11,7 @@ namespace Classic
 			for (;;)
 			{
 				yield return null;
-				if (Input.GetMouseButtonDown(0) && Input.mousePosition.y < (float)Screen.height * 0.8f)
+				if (Input.GetMouseButtonDown(0) && Input.mousePosition.y < Screen.height * 0.8f)
 				{
 					break;
 				}
