@@ -73,7 +73,7 @@ namespace Classic
 
 		private Vector2 cubeCenter = new Vector2(0.5f, 0.4f);
 
-		private float cubeLenght = 0.15f;
+		private float cubeLength = 0.15f;
 
 		private float constellationLength = 0.09f;
 
@@ -162,7 +162,7 @@ namespace Classic
 				this.ShowStopButton();
 				if (GUI.Button(new Rect(this.w * this.buttonPosition.x, this.h * this.buttonPosition.y, this.w * 0.2f, this.h * 0.2f), string.Empty) && !this.m_gameControl.isTutorial)
 				{
-					this.OnPushStopButtin();
+					this.OnPushStopButton();
 				}
 				if (this.stopFlag)
 				{
@@ -181,7 +181,7 @@ namespace Classic
 						this.backButton = this.backButtonOn;
 						SingletonMonoBehaviour<SoundManager>.Instance.Play("tap", false, false, 1f);
 						Time.timeScale = 1f;
-						base.StartCoroutine("tapbackButton");
+						base.StartCoroutine("tapBackButton");
 					}
 				}
 				this.showTime = Time.time + 2f;
@@ -202,7 +202,7 @@ namespace Classic
 			yield break;
 		}
 
-		private IEnumerator tapbackButton()
+		private IEnumerator tapBackButton()
 		{
 			yield return new WaitForSeconds(0.1f);
 			this.backButton = this.backButtonTmp;
@@ -236,7 +236,7 @@ namespace Classic
 
 		private void DrawCube()
 		{
-			this.DrawTexture(this.cube, this.cubeCenter, this.cubeLenght, this.cubeLenght);
+			this.DrawTexture(this.cube, this.cubeCenter, this.cubeLength, this.cubeLength);
 		}
 
 		private void DrawTexture(Texture texture, Vector2 center, float lengthx, float lengthy)
@@ -278,7 +278,7 @@ namespace Classic
 			return (int)Mathf.Floor(this.m_gameControl.GetNextStage() / 4f);
 		}
 
-		public bool Pose()
+		public bool IsPaused()
 		{
 			return this.stopFlag;
 		}
@@ -392,7 +392,7 @@ namespace Classic
 			this.picturesTime = Time.time;
 		}
 
-		public void OnPushStopButtin()
+		public void OnPushStopButton()
 		{
 			if (this.focusOut)
 			{
@@ -411,19 +411,19 @@ namespace Classic
 			}
 		}
 
-		private void OnApplicationPause(bool g_pauseStatus)
+		private void OnApplicationPause(bool pauseStatus)
 		{
-			if (g_pauseStatus)
+			if (pauseStatus)
 			{
 				SingletonMonoBehaviour<FadeManager>.Instance.Paused = true;
 				if (!this.m_gameControl.isTutorial)
 				{
-					this.OnPushStopButtin();
+					this.OnPushStopButton();
 				}
 			}
 			else if (this.m_gameControl.Status == GameControl.GameStatus.STAT_GAME)
 			{
-				this.OnPushStopButtin();
+				this.OnPushStopButton();
 			}
 		}
 	}

@@ -527,9 +527,9 @@ namespace Multiplayer
 
         }
 
-        void OnApplicationPause(bool g_pauseStatus) 
+        void OnApplicationPause(bool pauseStatus) 
 		{
-            if (g_pauseStatus)
+            if (pauseStatus)
             {
                 SingletonMonoBehaviour<FadeManager>.Instance.Paused = true;
             }
