@@ -60,7 +60,7 @@ namespace Example
                 case "players": race.Players = int.Parse(a[1]); break;
                 case "color": net.playerColor0 = Enum.Parse<NetworkController.NETWORK_PLAYERCOLOR>("NETWORK_PLAYER_" + a[1], true); break;
                 case "pos": typeof(GameNetHandle).GetField(a[1] == "0" ? "cubePos" : "cubePos" + a[1]).SetValue(net, new Vector3(0f, 0f, float.Parse(a[2]))); break;
-                case "synced": race.SynkCheck = a[1] == "1"; break;
+                case "synced": race.SyncCheck = a[1] == "1"; break;
                 case "show": Show(); break;
                 default: Console.WriteLine("unknown command " + a[0]); break;
             }

@@ -45,7 +45,7 @@ public class RaceTests
         Net.cubePos2.z = 165.5f;
         Engine.Frame();
         Assert.Equal(0f, MarkerX("Red"));
-        Control.SynkCheck = true;
+        Control.SyncCheck = true;
         Engine.Frame();
         Assert.Equal(-2f, MarkerX("Red"), 3);
         Assert.Equal(5.7f, MarkerX("White"), 3);

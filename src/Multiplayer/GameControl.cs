@@ -15,7 +15,7 @@ namespace Multiplayer
 
         public GameStatus Status;
         public int Players;
-        public bool SynkCheck;
+        public bool SyncCheck;
         public GameObject GameEndFrontCanvas;
 
         //############################

@@ -72,7 +72,7 @@ namespace Multiplayer
                 {
                     yield return null;
                 }
-                else if(CubeUICheck == true && m_gameControl.SynkCheck == true)
+                else if(CubeUICheck == true && m_gameControl.SyncCheck == true)
                 {
                     MoveCubeUI();
                 }
@@ -412,14 +412,14 @@ namespace Multiplayer
             }
         }
         
-        Vector3 GetAncheredPosition(float posz)
+        Vector3 GetAnchoredPosition(float posz)
         {
             float UIDistance = UIStageEnd - UIStageStart;
             float StageDistance = StageEnd - StageStart;
             float gocharapos = posz - StageStart;
-            float UIDiscen = UIStageStart + UIDistance * (gocharapos / StageDistance);
+            float UIPosX = UIStageStart + UIDistance * (gocharapos / StageDistance);
 
-            return new Vector3(UIDiscen, 2.5f, 105);
+            return new Vector3(UIPosX, 2.5f, 105);
         }
 
 
@@ -427,7 +427,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveWhite").GetComponent<RectTransform>();
         
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos.z); 
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos.z); 
 
         }
 
@@ -435,7 +435,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveWhite").GetComponent<RectTransform>();
         
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos1.z); 
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos1.z); 
 
         }
 
@@ -443,7 +443,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveYellow").GetComponent<RectTransform>();
         
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos.z); 
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos.z); 
 
         }
 
@@ -451,7 +451,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveYellow").GetComponent<RectTransform>();
         
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos1.z); 
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos1.z); 
 
         }
 
@@ -459,7 +459,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveYellow").GetComponent<RectTransform>();
         
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos2.z); 
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos2.z); 
 
         }
 
@@ -467,7 +467,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveRed").GetComponent<RectTransform>();
 
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos.z);    
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos.z);    
 
         }
 
@@ -475,7 +475,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveRed").GetComponent<RectTransform>();
 
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos2.z);    
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos2.z);    
 
         }
 
@@ -483,7 +483,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveRed").GetComponent<RectTransform>();
 
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos3.z);    
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos3.z);    
 
         }
 
@@ -491,7 +491,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveBlue").GetComponent<RectTransform>();
 
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos.z);   
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos.z);   
 
         }
 
@@ -499,7 +499,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveBlue").GetComponent<RectTransform>();
 
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos3.z);   
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos3.z);   
 
         }
 
@@ -507,7 +507,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveBlue").GetComponent<RectTransform>();
 
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos4.z);   
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos4.z);   
 
         }
 
@@ -515,7 +515,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveGreen").GetComponent<RectTransform>();
 
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos.z);
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos.z);
 
         }
 
@@ -523,7 +523,7 @@ namespace Multiplayer
         {
             RectTransform UItrans = GameObject.Find("MoveGreen").GetComponent<RectTransform>();
 
-            UItrans.anchoredPosition3D = GetAncheredPosition(m_gameNetHandle.cubePos4.z);
+            UItrans.anchoredPosition3D = GetAnchoredPosition(m_gameNetHandle.cubePos4.z);
 
         }
 
@@ -669,7 +669,7 @@ namespace Multiplayer
 
             yield return new WaitForSeconds(sleepTime);
             UseItemAlpha(1.0f);
-            UseItemButtn();
+            UseItemButton();
 
         }
 
@@ -714,7 +714,7 @@ namespace Multiplayer
         //######################################
         //  アイテムを使った後ボタンを使えるように
         //######################################
-        private void UseItemButtn()
+        private void UseItemButton()
         {
 
             for (int i = 0; i < 3; i++)
