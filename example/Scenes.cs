@@ -94,7 +94,7 @@ namespace Example
                 Child(front, "Move" + color);
             }
 
-            GameObject end = new GameObject("GameEndFrontCanvas") { tag = "GameEndFront" };
+            GameObject end = new GameObject("GameEndFrontCanvas");
             game.GameEndFrontCanvas = end;
             GameEndFrontCanvasControl result = end.AddComponent<GameEndFrontCanvasControl>();
             end.AddComponent<ADCAdManager>();

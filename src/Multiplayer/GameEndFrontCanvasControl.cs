@@ -36,8 +36,6 @@ namespace Multiplayer
             m_coinControl = Camera.main.gameObject.GetComponent<CoinControl>();
             m_AdMobManager = GameObject.Find("AdMobManager").GetComponent<AdMobManager>();
 
-            GameObject canvas = GameObject.Find("HomeFrontCanvas");
-            GameObject endCanvas = GameObject.FindWithTag("GameEndFront");
             m_ADCAdManager = this.gameObject.GetComponent<ADCAdManager>();
             IsReady_Cube();
             Advertisement.Initialize(SingletonMonoBehaviour<Util>.Instance.UNITYADS_ID, false);
