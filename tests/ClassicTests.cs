@@ -9,7 +9,7 @@ public class ClassicTests
     private static GUIControl Gui => Game.Cam<GUIControl>();
 
     [Fact]
-    public void C1_StartGoesHomeWithMapInputOnAndTheBlinkMarkerOnTheMap()
+    public void StartGoesHomeWithMapInputOnAndTheBlinkMarkerOnTheMap()
     {
         Game.Load("MainClassic");
         Assert.Equal(STAT_HOME, Control.Status);
@@ -21,7 +21,7 @@ public class ClassicTests
     }
 
     [Fact]
-    public void C2_TheTopRightButtonOpensTheGalleryAndGoesBack()
+    public void TheTopRightButtonOpensTheGalleryAndGoesBack()
     {
         Game.Load("MainClassic", ("NextStage", 8), ("BlinkFlag", 1));
         Engine.Frame();
@@ -45,7 +45,7 @@ public class ClassicTests
     }
 
     [Fact]
-    public void C2_TheTopRightButtonWaitsForStageFour()
+    public void TheTopRightButtonWaitsForStageFour()
     {
         Game.Load("MainClassic", ("NextStage", 3));
         Engine.Frame();
@@ -54,7 +54,7 @@ public class ClassicTests
     }
 
     [Fact]
-    public void C3_AConstellationShowsItsPostcardUntilClosed()
+    public void AConstellationShowsItsPostcardUntilClosed()
     {
         Game.Load("MainClassic", ("NextStage", 8));
         Engine.Click(650, 50);
@@ -69,7 +69,7 @@ public class ClassicTests
     }
 
     [Fact]
-    public void C4_AStageIsPausedResumedAndGivenUpToTheMap()
+    public void AStageIsPausedResumedAndGivenUpToTheMap()
     {
         Game.Load("MainClassic", ("NextStage", 5));
         Engine.Click(360, 200);
@@ -94,7 +94,7 @@ public class ClassicTests
     }
 
     [Fact]
-    public void C5_TheTutorialHasNoStopButton()
+    public void TheTutorialHasNoStopButton()
     {
         Game.Load("MainClassic");
         Engine.Click(360, 900);
@@ -105,7 +105,7 @@ public class ClassicTests
     }
 
     [Fact]
-    public void C6_LostFocusSkipsOneStopPressAndAnAppPausePausesTheStage()
+    public void LostFocusSkipsOneStopPressAndAnAppPausePausesTheStage()
     {
         Game.Load("MainClassic", ("NextStage", 5));
         Engine.Click(360, 900);

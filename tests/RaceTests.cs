@@ -15,7 +15,7 @@ public class RaceTests
     private static bool Interactable(int i) => GameObject.Find("ItemSetButton" + i).GetComponent<Button>().interactable;
 
     [Fact]
-    public void M1_TheBadgeFollowsTheOwnCubesPlace()
+    public void TheBadgeFollowsTheOwnCubesPlace()
     {
         Game.Load("MainMultiplayer");
         Assert.Equal(1, Score.Rank);
@@ -35,7 +35,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void M2_EachColoursMarkerFollowsItsPlayerOnceSynced()
+    public void EachColoursMarkerFollowsItsPlayerOnceSynced()
     {
         Game.Load("MainMultiplayer");
         Control.Players = 2;
@@ -53,7 +53,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void M3_TheBoxesAreFilledFromTheSavedItems()
+    public void TheBoxesAreFilledFromTheSavedItems()
     {
         Game.Load("MainMultiplayer", ("SetBoxItem0", 3), ("SetBoxItem2", 1));
         Assert.True(Game.Shown("SetBox0/ItemImageM3(Clone)"));
@@ -64,7 +64,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void M4_UsingAnItemSendsItAndCoolsTheButtonsDown()
+    public void UsingAnItemSendsItAndCoolsTheButtonsDown()
     {
         Game.Load("MainMultiplayer", ("SetBoxItem0", 3), ("SetBoxItem2", 1));
         Net.playerColor0 = NetworkController.NETWORK_PLAYERCOLOR.NETWORK_PLAYER_BLUE;
@@ -87,7 +87,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void M5_TheItemsBroughtAndUsedAreLogged()
+    public void TheItemsBroughtAndUsedAreLogged()
     {
         Game.Load("MainMultiplayer", ("SetBoxItem0", 1), ("SetBoxItem1", 2), ("SetBoxItem2", 3));
         Assert.Equal(new[] { "Flurry Multi_Buy_Skip", "Flurry Multi_Buy_Decrease", "Flurry Multi_Buy_Meteor" }, Engine.Log.FindAll(l => l.StartsWith("Flurry")));
@@ -97,7 +97,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void M6_ThePauseGroupPlaysOnGivesUpOrGoesHome()
+    public void ThePauseGroupPlaysOnGivesUpOrGoesHome()
     {
         Game.Load("MainMultiplayer");
         Engine.Press("Stop");
@@ -120,7 +120,7 @@ public class RaceTests
     }
 
     [Fact]
-    public void M7_TheAppResumedMidRaceGivesUp()
+    public void TheAppResumedMidRaceGivesUp()
     {
         Game.Load("MainMultiplayer");
         Engine.ApplicationPause(true);

@@ -14,7 +14,7 @@ public class ResultTests
     }
 
     [Fact]
-    public void E1_TheAdButtonShowsOnceTheCountIsReachedElsePremium()
+    public void TheAdButtonShowsOnceTheCountIsReachedElsePremium()
     {
         Result(("AdBtnCountKey", 4));
         Assert.True(Game.Shown("AdBtn") && !Game.Shown("NoAdBtn") && !Game.Shown("PremiumButton"));
@@ -27,7 +27,7 @@ public class ResultTests
     }
 
     [Fact]
-    public void E2_BackClosesTheScoringAndStartsANewRace()
+    public void BackClosesTheScoringAndStartsANewRace()
     {
         Result();
         BoxCollider goal = GameObject.Find("runway1/GoalTargetBox12").GetComponent<BoxCollider>();
@@ -42,7 +42,7 @@ public class ResultTests
     }
 
     [Fact]
-    public void E3_TitleCountsStopsTheMusicAndFadesToTitle()
+    public void TitleCountsStopsTheMusicAndFadesToTitle()
     {
         Result(("AdBtnCountKey", 3));
         SingletonMonoBehaviour<SoundManager>.Instance.Play("endlessBGMRhythm", true);
@@ -56,7 +56,7 @@ public class ResultTests
     }
 
     [Fact]
-    public void E4_TheLeaderboardsAndAchievementsOpen()
+    public void TheLeaderboardsAndAchievementsOpen()
     {
         Result();
         Engine.Press("LeaderBoardTime");
@@ -66,7 +66,7 @@ public class ResultTests
     }
 
     [Fact]
-    public void E5_PremiumOpensTheStore()
+    public void PremiumOpensTheStore()
     {
         Result();
         Engine.Press("PremiumButton");
@@ -75,7 +75,7 @@ public class ResultTests
     }
 
     [Fact]
-    public void E6_ARewardVideoAddsFiftyCoins()
+    public void ARewardVideoAddsFiftyCoins()
     {
         Result(("AdBtnCountKey", 4));
         ADCAdManager.SetZoneAvailable("V4VCZone3", true);
@@ -95,7 +95,7 @@ public class ResultTests
     }
 
     [Fact]
-    public void E7_ShareSendsTheClearTimeAndAScreenshot()
+    public void ShareSendsTheClearTimeAndAScreenshot()
     {
         Result();
         string path = Application.persistentDataPath + "/screenShot.png";
